@@ -25,7 +25,7 @@ public class Arrow : MonoBehaviour {
             }
             switch (playerAction.playerStatus)
             {
-                case PlayerAction.PlayerStatus.Alive:
+                case PlayerAction.PlayerStatus.Normal:
                     playerAction.playerStatus = PlayerAction.PlayerStatus.Dead;
                     break;
             }
