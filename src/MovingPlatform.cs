@@ -49,7 +49,13 @@ public class MovingPlatform : MonoBehaviour {
 
 	protected void OnEnable()
 	{
+		WorldController.OnGameReset += Reset;
 		StartCoroutine(Moving());
+	}
+
+	protected void OnDisable()
+	{
+		WorldController.OnGameReset -= Reset;
 	}
 
 	protected virtual IEnumerator Moving()

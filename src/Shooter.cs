@@ -12,6 +12,7 @@ public class Shooter : MonoBehaviour {
 	PlayerAction					playerAction;
 	// Use this for initialization
 	void OnEnable () {
+		WorldController.OnGameReset += Reset;
 		// One projectile is created and reused for every shot.
 		if (!throwObject) {
 			playerAction = PlayerAction.FindObjectOfType<PlayerAction>();
@@ -26,6 +27,7 @@ public class Shooter : MonoBehaviour {
 	}
 
 	void OnDisable() {
+		WorldController.OnGameReset -= Reset;
 		Hide ();
 	}
 
