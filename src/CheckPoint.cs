@@ -73,6 +73,7 @@ public class CheckPoint : MonoBehaviour {
 				// in Start.
 				child.transform.position = areaChildPosition[i];
 				child.transform.eulerAngles = areaChildRotation[i];
+				child.gameObject.SetActive(true);
 				i++;
 			}
 			if(child.GetComponent<Switch>())
