@@ -78,7 +78,8 @@ public class LeanTween : MonoBehaviour
 			tweens.Clear();
 			driver = new GameObject("LeanTween").AddComponent<LeanTween>();
 		}
-		var tween = new LTDescr { target = target, time = time, begin = begin, apply = apply, made = Time.frameCount };
+		// A tween made during a frame first moves in the next one; one made between frames, in that frame.
+		var tween = new LTDescr { target = target, time = time, begin = begin, apply = apply, made = Engine.inFrame ? Time.frameCount : Time.frameCount - 1 };
 		tweens.Add(tween);
 		return tween;
 	}
