@@ -17,7 +17,7 @@ public class CheckPoint : MonoBehaviour {
     private Transform player;
 	private PlayerAction playerAction;
 	private List<Vector2> areaChildPosition = new List<Vector2>();
-	private List<Vector2> areaChildRotation = new List<Vector2>();
+	private List<Vector3> areaChildRotation = new List<Vector3>();
                               
 	void OnEnable()
 	{

@@ -27,6 +27,7 @@ public class ElevatorScript : MonoBehaviour {
 		animation.Play("Open");
         Sound.Stop();
         LeanTween.cancel(gameObject);
+        StopAllCoroutines();
 	}
 
 	void OnTriggerEnter2D(Collider2D other)

@@ -44,6 +44,7 @@ public class MovingPlatform : MonoBehaviour {
 
 	public void Reset()
 	{
+		index = 0;
 		newPos = platformWP[0];
 	}
 
@@ -95,12 +96,11 @@ public class MovingPlatform : MonoBehaviour {
 				switch (platformMoveType)
 				{
 				case PlatformMoveType.Lerp:
-					// Time.fixedDeltaTime is used although this runs once per frame, so speed does
-					// not follow the frame time.
-					transform.position = Vector3.Lerp(transform.position, newPos, Time.fixedDeltaTime * speed);
+					// This runs once per frame, so it steps by the frame time.
+					transform.position = Vector3.Lerp(transform.position, newPos, Time.deltaTime * speed);
 					break;
 				case PlatformMoveType.Move:
-					transform.position = Vector3.MoveTowards(transform.position, newPos, Time.fixedDeltaTime * speed);
+					transform.position = Vector3.MoveTowards(transform.position, newPos, Time.deltaTime * speed);
 					break;
 				default:
 					break;

@@ -41,7 +41,7 @@ public class Switch : MonoBehaviour {
 	void Start()
 	{
 		// Lever swing lasts half the clip length, so the swing and the sound end together.
-		leverCompleteTime = leverClip.length;
+		leverCompleteTime = leverClip ? leverClip.length : 0;
 		switch(transformChange)
 		{
 		case TransformChange.Position:
@@ -86,7 +86,10 @@ public class Switch : MonoBehaviour {
 			// lever turns.
 			if(completeTime==0)
 			{
-				Door.transform.position = oldPos;
+				if(transformChange == TransformChange.Position)
+					Door.transform.position = oldPos;
+				else
+					Door.transform.eulerAngles = oldPos;
 				float time = completeTime;
 				completeTime = -1;
 				Door.gameObject.SetActive(true);
@@ -104,8 +107,9 @@ public class Switch : MonoBehaviour {
 
 	void Done()
 	{
-		// Cancelling first stops an earlier door tween from fighting the new one.
+		// Cancelling first stops an earlier door tween or lever timer from fighting the new one.
 		LeanTween.cancel(Door.gameObject);
+		CancelInvoke("OtherSwitchOn");
 		switch(switchDir)
 		{
 		case SwitchDirection.Left:

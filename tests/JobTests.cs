@@ -206,7 +206,11 @@ public class JobTests : GameTest
 	[Fact]
 	public void Job07_WorldReset()
 	{
-		Level(() => Scenes.Trigger("Hider", new Vector3(20, 0.5f), Vector2.one, null).gameObject.AddComponent<BoxHider>());
+		Level(() =>
+		{
+			Scenes.Trigger("Hider", new Vector3(20, 0.5f), Vector2.one, null).gameObject.AddComponent<BoxHider>();
+			UnityEngine.Object.FindObjectOfType<BoxScript>().transform.eulerAngles = new Vector3(0, 0, 30);
+		});
 		var box = UnityEngine.Object.FindObjectOfType<BoxScript>();
 		Put(Hero, 4, 0);
 		var spirit = Summon().theSpirit;
@@ -219,6 +223,7 @@ public class JobTests : GameTest
 		Assert.Equal(new Vector3(4, 0), Hero.transform.position);
 		Assert.True(box.gameObject.activeSelf);
 		Assert.Equal(new Vector3(9.5f, 0.5f), box.transform.position);
+		Assert.Equal(30, box.transform.eulerAngles.z, 3);
 		Assert.False(spirit.activeSelf);
 		Engine.Step(100);
 		Assert.True(Scenes.Fade.color.a <= 0 && WorldController.canRestart);
@@ -286,13 +291,16 @@ public class JobTests : GameTest
 	[Fact]
 	public void Job12_LeverAndDoor()
 	{
-		Transform door = null;
-		Switch lever = null;
+		Transform door = null, quietDoor = null;
+		Switch lever = null, quiet = null;
 		Level(() =>
 		{
 			door = Scenes.Make("Door").transform;
 			door.position = new Vector3(2, 0);
 			lever = Lever(0.6f, door, new Vector3(2, 3));
+			quietDoor = Scenes.Make("QuietDoor").transform;
+			quiet = Lever(20, quietDoor, new Vector3(0, 3));
+			Scenes.Set(quiet, "leverClip", null);
 		});
 		Engine.Step(10);
 		Press(KeyCode.E, 9);
@@ -303,6 +311,9 @@ public class JobTests : GameTest
 		Assert.Equal(new Vector3(2, 3), door.position);
 		Press(KeyCode.E, 60);
 		Assert.Equal(new Vector3(2, 0), door.position);
+		quiet.Pressed();
+		Engine.Step(60);
+		Assert.Equal(new Vector3(0, 3), quietDoor.position);
 	}
 
 	[Fact]

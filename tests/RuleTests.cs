@@ -142,6 +142,13 @@ public class RuleTests : GameTest
 		doorB.gameObject.SetActive(false);
 		Engine.Step(10);
 		Assert.Equal(40, Get<GameObject>(b, "switchObject").transform.eulerAngles.z, 3);
+		a.Pressed();
+		Engine.Step(30);
+		a.Pressed();
+		Engine.Step(30);
+		a.Pressed();
+		Engine.Step(60);
+		Assert.Equal(new Vector3(0, 3), doorA.position);
 	}
 
 	[Fact]

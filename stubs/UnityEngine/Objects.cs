@@ -170,6 +170,7 @@ namespace UnityEngine
 			return c;
 		}
 
+		public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
 		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Engine.frame + time / 0.02));
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.b == this && i.name == methodName);
 	}
