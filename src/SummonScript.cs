@@ -7,7 +7,7 @@ public class SummonScript : MonoBehaviour {
 	[SerializeField]		AudioClip				swap;
 	[SerializeField]		Transform				body;
 	[SerializeField]		List<GameObject>		spirits				= new List<GameObject>();
-							List<GameObject>		summonedSpirirts	= new List<GameObject>();
+							List<GameObject>		summonedSpirits		= new List<GameObject>();
 	[HideInInspector]		public GameObject		theSpirit;
 	[SerializeField]		LayerMask 				canSummonLayerMask;
 							float 					distanceSummon 		= 1.7f;
@@ -31,9 +31,9 @@ public class SummonScript : MonoBehaviour {
 		playerAction = GetComponent<PlayerAction>();
 		foreach (GameObject spirit in spirits) {
 			// Spirits are pooled once at start and reused; only one is active at a time.
-			summonedSpirirts.Add(Instantiate(spirit, transform.position, Quaternion.identity) as GameObject);
+			summonedSpirits.Add(Instantiate(spirit, transform.position, Quaternion.identity) as GameObject);
 		}
-		foreach (GameObject spirit in summonedSpirirts) {
+		foreach (GameObject spirit in summonedSpirits) {
 			spirit.SetActive(false);
 		}
 	}
@@ -50,22 +50,22 @@ public class SummonScript : MonoBehaviour {
 				// it is clear.
 				if (!canSummon) {
 					Sound.PlayOneShot (summon, 0.6f);
-					int index = Random.Range (0, summonedSpirirts.Count);
+					int index = Random.Range (0, summonedSpirits.Count);
 					// Every pooled spirit is reset to layer 0 and a trigger before one is shown,
 					// leaving at most one solid spirit.
-					foreach (GameObject spirit in summonedSpirirts) {
+					foreach (GameObject spirit in summonedSpirits) {
 						spirit.layer = 0;
 						spirit.GetComponent<SpiritScript> ().Summoned (false);
 						spirit.SetActive (false);
 					}
-					theSpirit = summonedSpirirts [index];
+					theSpirit = summonedSpirits [index];
 					theSpirit.gameObject.SetActive (true);
 					theSpirit.transform.position = transform.position;
 					// The spirit faces the hero by mirroring his scale.
 					theSpirit.transform.localScale = new Vector2 (transform.localScale.x * -1, transform.localScale.y);
 					// Tweens 1.7 units ahead over 0.25 s; the spirit becomes solid only on
 					// arrival.
-					LeanTween.move (summonedSpirirts [index], transform.position + new Vector3 ((transform.localScale.x / (Mathf.Abs (transform.localScale.x))) * distanceSummon, 0), 0.25f).setOnComplete (SpiritGone);
+					LeanTween.move (summonedSpirits [index], transform.position + new Vector3 ((transform.localScale.x / (Mathf.Abs (transform.localScale.x))) * distanceSummon, 0), 0.25f).setOnComplete (SpiritGone);
 				} else {
 					Sound.PlayOneShot (errorSummon, 0.5f);
 				}
@@ -76,9 +76,9 @@ public class SummonScript : MonoBehaviour {
 							// Deactivated during the position swap so its collider does not push
 							// the hero mid-exchange.
 							theSpirit.gameObject.SetActive (false);
-							Vector2 spirPOs = theSpirit.transform.position;
+							Vector2 spiritPos = theSpirit.transform.position;
 							theSpirit.transform.position = transform.position;
-							transform.position = spirPOs;
+							transform.position = spiritPos;
 							theSpirit.gameObject.SetActive (true);
 					}
 			}
