@@ -11,7 +11,7 @@ public class SummonScript : MonoBehaviour {
 	[HideInInspector]		public GameObject		theSpirit;
 	[SerializeField]		LayerMask 				canSummonLayerMask;
 							float 					distanceSummon 		= 1.7f;
-							bool 					canSummon;
+							bool 					summonBlocked;
 							PlayerAction			playerAction;
 
 	void OnEnable() {
@@ -39,16 +39,15 @@ public class SummonScript : MonoBehaviour {
 	}
 
 	void FixedUpdate() {
-		canSummon = Physics2D.OverlapCircle (body.position + new Vector3((transform.localScale.x / (Mathf.Abs(transform.localScale.x))) * distanceSummon, 0), 0.15f, canSummonLayerMask);
+		summonBlocked = Physics2D.OverlapCircle (body.position + new Vector3((transform.localScale.x / (Mathf.Abs(transform.localScale.x))) * distanceSummon, 0), 0.15f, canSummonLayerMask);
 	}
 
 	// Update is called once per frame
 	void Update () {
 		if (playerAction.playerStatus == PlayerAction.PlayerStatus.Normal) {
 			if (Input.GetKeyDown (KeyCode.LeftShift)) {
-				// canSummon is true when the target spot is blocked, so summoning happens only if
-				// it is clear.
-				if (!canSummon) {
+				// Summoning happens only if the target spot is clear.
+				if (!summonBlocked) {
 					Sound.PlayOneShot (summon, 0.6f);
 					int index = Random.Range (0, summonedSpirits.Count);
 					// Every pooled spirit is reset to layer 0 and a trigger before one is shown,
