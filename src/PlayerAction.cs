@@ -14,7 +14,7 @@ public class PlayerAction : MonoBehaviour {
 	[SerializeField]	float 			speed;
 	[SerializeField]	float			jumpForce					= 250f;
 	public 				bool 			grab;
-	bool 								isFacingRight;
+	bool 								isFacingLeft;
 	[HideInInspector]	public 		Transform 	wantToGrabObject;
 	float 								grabRadius					= 0.25f;
 	bool 								canGrab;
@@ -92,10 +92,9 @@ public class PlayerAction : MonoBehaviour {
 						animator.SetBool("Grab", grab);
 					}
 					animator.speed = 1;
-					// Facing is stored inverted: a positive move flips when isFacingRight is true.
-					if(move > 0 && isFacingRight)
+					if(move > 0 && isFacingLeft)
 						Flip();
-					else if( move < 0 && !isFacingRight)
+					else if( move < 0 && !isFacingLeft)
 						Flip();
 
 					rigid2D.velocity = new Vector2(move * speed, rigid2D.velocity.y);
@@ -253,7 +252,7 @@ public class PlayerAction : MonoBehaviour {
 	}
 
 	void Flip () {
-		isFacingRight = !isFacingRight;
+		isFacingLeft = !isFacingLeft;
 		Vector3 theScale = new Vector3(transform.localScale.x * -1, transform.localScale.y, 1);
 		transform.localScale = theScale;
 	}
