@@ -15,7 +15,7 @@ public class Shooter : MonoBehaviour {
 		WorldController.OnGameReset += Reset;
 		// One projectile is created and reused for every shot.
 		if (!throwObject) {
-			playerAction = PlayerAction.FindObjectOfType<PlayerAction>();
+			playerAction = FindObjectOfType<PlayerAction>();
 			throwObject = Instantiate(throwObjectPrefab, transform.position, Quaternion.identity) as GameObject;
 			throwObject.AddComponent<Rigidbody2D>();
 			throwObject.rigidbody2D.gravityScale = 0;

@@ -18,7 +18,7 @@ public class StoryLookScript : MonoBehaviour {
 			Animator anim = other.GetComponent<Animator> ();
 			anim.SetFloat ("Speed", 0);
 			anim.SetBool ("Grounded", true);
-			Camera2DFollow.FindObjectOfType<Camera2DFollow> ().Follow(true, new Vector2(3,0.9f), new Vector2(37,0.9f));
+			FindObjectOfType<Camera2DFollow> ().Follow(true, new Vector2(3,0.9f), new Vector2(37,0.9f));
 			StartCoroutine (CoverBlack());
 		}
 	}
