@@ -49,8 +49,7 @@ public class Shooter : MonoBehaviour {
 					canShoot = false;
 					// Cooldown after a shot is 2 - shootDelay, so waiting plus cooldown totals
 					// about 2 s for delays up to 2.
-					float delay = shootDelay == 2? 0 : 2 - shootDelay;
-					Invoke("ShootDelay", delay);
+					Invoke("ShootDelay", 2 - shootDelay);
 					CancelInvoke("Hide");
 					// The projectile disappears 5 s after firing unless fired again first.
 					Invoke("Hide", 5);
